@@ -1,0 +1,6 @@
+public enum ADCVideoZoneType
+{
+	None,
+	Interstitial,
+	V4VC,
+}
