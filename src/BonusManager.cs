@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class BonusManager : SingletonBehaviour<BonusManager>
 {
+	public enum Bonuses { Lives, Nukes, Nitro }
+
 	public int nukesNumber;
 	public int livesNumber;
 	public int nitrosNumber;

@@ -33,7 +33,7 @@ public static class GnatMisc
 
         for (int i = 0; i < retArray.Length - 1; i += 1)
         {
-            int swapIndex = random.Next(i + 1, retArray.Length);
+            int swapIndex = random.Next(i, retArray.Length);
             T tmp = retArray[i];
             retArray[i] = retArray[swapIndex];
             retArray[swapIndex] = tmp;

@@ -77,7 +77,7 @@ public class HUD : SingletonBehaviour<HUD>
 		powerupResetting = false; 
 
 		yield return(new WaitForSeconds (0.185f));
-		if(BonusManager.instance.currentBonus == BonusManager.Bonuses.Nitro)
+		if(BonusManager.instance.currentBonus == (int)BonusManager.Bonuses.Nitro)
 		{
 			nitro.gameObject.SetActive(true);
 		}

@@ -71,6 +71,9 @@ public class PanelStart : SingletonBehaviour<PanelStart> {
 	
 	private void UpdateHearts()
 	{
+		// One heart for each 0.2 of the starting HP, which is (car + 2) * 0.2.
+		for(int i = 0; i < hearts.Length; i++)
+			hearts[i].SetActive(i < currentCar + 2);
 	}
 	
 	public void NextCar()

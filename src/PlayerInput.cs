@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extensions;
 
 public class PlayerInput : SingletonBehaviour<PlayerInput> {
     Vector3 _touchCoords = new Vector3();

@@ -21,6 +21,16 @@ public class Siren : MonoBehaviour {
     void Start()
     {
     }
+
+    public void start()
+    {
+        pause = false;
+    }
+
+    public void stop()
+    {
+        pause = true;
+    }
     // Update is called once per frame
     void Update()
     {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extensions;
 public class SoundManager : SingletonBehaviour<SoundManager> {
     public AudioSource coin;
     public AudioSource[] deathSounds;

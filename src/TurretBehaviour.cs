@@ -9,7 +9,9 @@ public class TurretBehaviour : MonoBehaviour {
 	}
 	
 	void Shoot() {
-	
+		// The rocket flies along -forward, so it faces away from the player.
+		GameObject r = Instantiate(rocket, transform.position, Quaternion.LookRotation(transform.position - GameManager.instance.playerTransform.position)) as GameObject;
+		r.GetComponent<RocketBehaviour>().hostile = true;
 	}
 	// Update is called once per frame
 	void FixedUpdate () {

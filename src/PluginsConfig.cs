@@ -1,0 +1,3 @@
+public static class PluginsConfig {
+	public static string adColonyZoneId = "zone-video";
+}
