@@ -37,7 +37,7 @@ public static class Scenes {
 		return go.AddComponent<T>();
 	}
 	static UIButton Button(string name, GameObject parent, EventDelegate.Callback onClick) {
-		UIButton button = Button<UIButton>(name, parent);
+		UIButton button = Button<UIPlaySound>(name, parent).GetComponent<UIButton>();
 		EventDelegate.Add(button.onClick, onClick);
 		return button;
 	}
@@ -169,7 +169,7 @@ public static class Scenes {
 			map.Unlock = Sprite(maps[i] + "Unlock", map.gameObject).gameObject;
 		}
 
-		GameObject shop = Obj("Shop", root);
+		GameObject shop = Obj("ShopPanel", root);
 		ShopPanel shopPanel = shop.AddComponent<ShopPanel>();
 		shopPanel.carSelection = new GameObject[4];
 		System.Func<string, GameObject, MenuButtons.ButtonType, MenuButtons> shopButton = (name, parent, type) => {

@@ -102,7 +102,7 @@ namespace UnityEngine {
 				return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
 			}
 		}
-		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return a >= 359.9999f ? 0 : a; }
+		static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return a >= 359.9999f || a == 0 ? 0 : a; }
 
 		internal static Quaternion Normalize(Quaternion q) {
 			float m = (float)Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
