@@ -62,11 +62,11 @@ public static class Scenes {
 
 	// ---- level 0 ----
 	static void Menu() {
-		GameObject camera = Obj("Main Camera");
+		GameObject camera = Obj("MainCamera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 
-		GameObject root = Obj("UI Root");
+		GameObject root = Obj("UIRoot");
 		PanelSwitcher switcher = root.AddComponent<PanelSwitcher>();
 		string[] panelNames = { "Cash", "Free", "GameOver", "Menu", "Powerup", "Start", "Upgrade", "Unlock", "Panel8", "Roads" };
 		GameObject[] panels = new GameObject[10];
@@ -315,7 +315,7 @@ public static class Scenes {
 			segments[k] = new StraightEndlessGenerator.Segment(segment, 20);
 		}
 
-		GameObject camera = Obj("Main Camera");
+		GameObject camera = Obj("MainCamera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
 		camera.AddComponent<StraightEndlessCamera>();
@@ -367,7 +367,7 @@ public static class Scenes {
 		Obj("CarLight").AddComponent<follow>();
 		Obj("TouchSteering").AddComponent<TouchSteering>();
 
-		GameObject root = Obj("UI Root");
+		GameObject root = Obj("UIRoot");
 		HUD hud = root.AddComponent<HUD>();
 		hud.hud = Obj("HUD", root).AddComponent<UIPanel>();
 		GameObject panel = hud.hud.gameObject;

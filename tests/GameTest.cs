@@ -46,10 +46,18 @@ public abstract class GameTest {
 		Wait(0.5f);
 	}
 
-	// Clears the road of traffic for the rest of the race.
-	protected static void NoTraffic() {
-		Do("send MobManager ClearMobs");
-		Do("send MobManager DelayGeneration 1000");
+	// No traffic for the rest of the race; called before the first wave, which comes after 22 units.
+	protected static void NoTraffic() { Do("send MobManager DelayGeneration 1000"); }
+
+	// A traffic car as MobManager makes one, dz ahead of the player at x, driving at speed along z.
+	protected static MobBehaviour Traffic(float x, float dz, float speed) {
+		GameObject car = (GameObject)Object.Instantiate(MobManager.instance.mobs[0].mobPrefab, new Vector3(x, 0, Player.position.z + dz), Quaternion.Euler(0, speed < 0 ? 180 : 0, 0));
+		GameObject exp = (GameObject)Object.Instantiate(MobManager.instance.explosion);
+		exp.transform.parent = car.transform;
+		exp.name = "exp";
+		MobBehaviour mob = car.AddComponent<MobBehaviour>();
+		mob.speed = speed;
+		return mob;
 	}
 
 	protected static GameManager Game { get { return GameManager.instance; } }

@@ -48,12 +48,12 @@ public class MenuTests : GameTest {
 		Tap("Sound");
 		Assert.Equal(0, Pref("sound"));
 		Assert.False(Shown("SoundOn"));
-		Assert.All(Find("UI Root").GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(0, s.volume));
+		Assert.All(Find("UIRoot").GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(0, s.volume));
 		Assert.Equal(0, One<MusicManager>().GetComponent<AudioSource>().volume);
 		Tap("Sound");
 		Assert.Equal(1, Pref("sound"));
 		Assert.True(Shown("SoundOn"));
-		Assert.All(Find("UI Root").GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(1, s.volume));
+		Assert.All(Find("UIRoot").GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(1, s.volume));
 		Assert.Equal(0.5f, One<MusicManager>().GetComponent<AudioSource>().volume);
 	}
 
@@ -162,7 +162,7 @@ public class MenuTests : GameTest {
 		Assert.Equal(score, Text("LastScore"));
 		Assert.Equal("7", Text("LastCash"));
 		Assert.Equal(0, Pref("gamenumber"));
-		Assert.All(Find("UI Root").GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(0, s.volume));
+		Assert.All(Find("UIRoot").GetComponentsInChildren<UIPlaySound>(true), s => Assert.Equal(0, s.volume));
 		Tap("Home");
 		Race();
 		string second = Game.score.ToString();
