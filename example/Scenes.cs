@@ -267,7 +267,9 @@ public static class Scenes {
 			GameObject goat = Obj("GOAT", car);
 			goat.AddComponent<ragdolldude>();
 			GameObject dude = Obj("GOAT_", goat, 0, 0.5f, -0.2f);
-			Body(dude).useGravity = true;
+			Rigidbody dudeBody = Body(dude);
+			dudeBody.useGravity = true;
+			dudeBody.mass = 50;
 			Box(dude, 0.3f, 0.3f, 0.3f);
 			dude.AddComponent<BloodPaint>().bloodOnGround = blood.transform;
 			dude.AddComponent<SkinnedMeshRenderer>();
@@ -325,7 +327,7 @@ public static class Scenes {
 
 		GameObject terrain = Obj("Terrain", null, 0, -1, 0);
 		terrain.AddComponent<TerrainScript>();
-		Box(terrain, 40, 10, 100000, -5);
+		Box(terrain, 400, 10, 100000, -5);
 
 		GameManager manager = Obj("GameManager").AddComponent<GameManager>();
 		manager.carPrefabs = cars;
