@@ -68,7 +68,7 @@ public static class Scenes {
 
 		GameObject root = Obj("UIRoot");
 		PanelSwitcher switcher = root.AddComponent<PanelSwitcher>();
-		string[] panelNames = { "Cash", "Free", "GameOver", "Menu", "Powerup", "Start", "Upgrade", "Unlock", "Panel8", "Roads" };
+		string[] panelNames = { "Cash", "Free", "GameOver", "Menu", "Powerup", "Start", "Upgrade", "Unlock", "Panel8", "RoadsPanel" };
 		GameObject[] panels = new GameObject[10];
 		for (int i = 0; i < 10; i++) panels[i] = Hidden(Obj(panelNames[i], root));
 		switcher.panels = panels;

@@ -105,6 +105,14 @@ public class CrashTests : GameTest {
 		for (int i = 0; i < 100 && Game.playerHP == 0.4f; i++) Wait(0.25f);
 		Assert.Equal(0.3f, Game.playerHP, 3);
 		Assert.Equal(8, Car.currentTrack);
+		Tap("Pause");
+		Tap("Restart");
+		NoTraffic();
+		Game.DamagePlayer(0.3f, true);
+		for (int i = 0; i < 100 && Game.playerHP > 0; i++) Wait(0.25f);
+		Assert.Equal(0, Game.playerHP);
+		Wait(1);
+		Assert.True(ragdolldude.instance.isEnabled);
 	}
 
 	[Fact]
