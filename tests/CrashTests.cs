@@ -53,7 +53,7 @@ public class CrashTests : GameTest {
 		Assert.True(Count("blood(Clone)") > 0);
 		Assert.Contains(Engine.Objects, o => o.name == "injury(Clone)" && o.GetComponent<UILabel>().text.EndsWith("pts"));
 		int bones = bonesCounter.bonesScore;
-		Assert.InRange(bones, 12 * 10, 12 * 20);
+		Assert.InRange(bones, 9 * 10, 9 * 20);
 		UILabel label = Engine.Objects.Last(o => o.name == "injury(Clone)").GetComponent<UILabel>();
 		float y = label.transform.localPosition.y;
 		Wait(0.5f);
