@@ -141,11 +141,18 @@ public class MenuTests : GameTest {
 		Assert.Equal(1, Pref("car"));
 		Assert.False(Shown("ShopPanel"));
 		Assert.True(Shown("ShopMain"));
+		Tap("Play");
+		Assert.Equal(1, Application.loadedLevel);
+		Tap("Pause");
+		Tap("Home");
 		Do("key P");
 		Assert.Equal(0, Pref("car"));
 		Assert.Equal(0, Pref("c_u1"));
-		Tap("Play");
-		Assert.Equal(1, Application.loadedLevel);
+		Tap("Shop");
+		Tap("Boost");
+		Tap("ShopBuy");
+		Assert.Equal(1, Pref("b_u"));
+		Assert.False(Shown("ShopBuy"));
 	}
 
 	[Fact]
