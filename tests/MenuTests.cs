@@ -37,6 +37,7 @@ public class MenuTests : GameTest {
 		Assert.EndsWith("Tapjoy: banner hidden\n", Log);
 		Tap("Car3Unlock");
 		Assert.True(Shown("NoCash"));
+		PlayerPrefs.SetInt("car", 2);
 		Tap("Car0Select");
 		Assert.True(Shown("Start"));
 		Assert.False(Shown("NoCash"));
