@@ -6,8 +6,7 @@ using UnityEngine;
 public class CameraOrbit : MonoBehaviour {
 	public Transform target;
 	public float distance = 4;
-	public float height = 1;
-	public float degreesPerSecond = 30;
+	const float height = 1, degreesPerSecond = 30;
 	float angle;
 
 	void LateUpdate() {

@@ -4,7 +4,7 @@ using UnityEngine;
 /// On a traffic car: a side hit from the player pushes it along the given direction.
 /// </summary>
 public class CarCollisions : MonoBehaviour {
-	public float pushForce = 3;
+	const float pushForce = 3;
 
 	public void push(Vector3 direction) {
 		rigidbody.AddForce(direction * pushForce, ForceMode.Impulse);
