@@ -53,7 +53,6 @@ namespace UnityEngine {
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform();
@@ -133,7 +132,6 @@ namespace UnityEngine {
 		public Animation animation { get { return go.animation; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component {
@@ -212,7 +210,6 @@ namespace UnityEngine {
 
 		public void Rotate(Vector3 axis, float angle) { localRotation = Quaternion.Normalize(localRotation * Quaternion.AngleAxis(angle, axis)); }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		public Transform Find(string name) {
 			foreach (Transform t in children)
