@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class GameTest {
+public abstract class GameTest : System.IDisposable {
 	readonly System.IO.StringWriter log = new System.IO.StringWriter();
 
 	protected GameTest() {
@@ -21,6 +21,9 @@ public abstract class GameTest {
 		Engine.LoadLevelNow(0);
 		Engine.Frame();
 	}
+
+	// No message of the game's threw.
+	public void Dispose() { Assert.Empty(Engine.Errors); }
 
 	// What the game printed since the test began.
 	protected string Log { get { return log.ToString(); } }
