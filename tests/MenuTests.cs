@@ -12,8 +12,9 @@ public class MenuTests : GameTest {
 		Assert.True(Shown("SoundOn"));
 		Assert.Equal(1, Pref("c_u0"));
 		Race();
-		Do("send Home OnPress True");
-		Engine.Run(0.1f);
+		Tap("Pause");
+		Tap("Home");
+		Assert.True(Shown("Menu"));
 		MusicManager[] music = (MusicManager[])Object.FindObjectsOfType(typeof(MusicManager));
 		Assert.Single(music);
 		AudioSource source = music[0].GetComponent<AudioSource>();
