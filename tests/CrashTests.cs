@@ -3,8 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class CrashTests : GameTest {
-	static int Count(string name) { return Engine.Objects.Count(o => o.name == name && o.activeInHierarchy); }
-	static CarBehaviour Car { get { return Game.playerCarBehaviour; } }
 
 	// Races with gas held, so that a head-on hit is a crash, and sends a car at the player.
 	static MobBehaviour HeadOn() {

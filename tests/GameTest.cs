@@ -63,6 +63,8 @@ public abstract class GameTest : System.IDisposable {
 		return mob;
 	}
 
+	protected static int Count(string name) { return Engine.Objects.Count(o => o.name == name && o.activeInHierarchy); }
+	protected static CarBehaviour Car { get { return Game.playerCarBehaviour; } }
 	protected static GameManager Game { get { return GameManager.instance; } }
 	protected static Transform Player { get { return Game.playerTransform; } }
 	protected static int Track { get { return StraightEndlessGenerator.XTrack(Player.position.x); } }

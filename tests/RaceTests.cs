@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class RaceTests : GameTest {
-	static int Count(string name) { return Engine.Objects.Count(o => o.name == name && o.activeInHierarchy); }
 
 	[Fact]
 	public void G1_RaceSpawnsTheSavedCarAndBuildsTheRoadAhead() {
@@ -33,8 +32,6 @@ public class RaceTests : GameTest {
 }
 
 public class DrivingTests : GameTest {
-	static int Count(string name) { return Engine.Objects.Count(o => o.name == name && o.activeInHierarchy); }
-	static CarBehaviour Car { get { return Game.playerCarBehaviour; } }
 
 	[Fact]
 	public void G2_ButtonsTiltAndTouchChangeLaneOnceTheStartLockEnds() {

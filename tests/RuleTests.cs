@@ -4,7 +4,6 @@ using UnityEngine;
 using Xunit;
 
 public class RuleTests : GameTest {
-	static CarBehaviour Car { get { return Game.playerCarBehaviour; } }
 
 	[Fact]
 	public void LanesMapToXAndBackAndChangeOneAtATimeWithinTheRoad() {
