@@ -73,9 +73,13 @@ public class DrivingTests : GameTest {
 		Wait(0.5f);
 		Do("touch");
 		track = Car.currentTrack;
-		Assert.NotEqual(10, track);
+		Assert.True(track > 10);
 		Wait(1);
 		Assert.Equal(track, Car.currentTrack);
+		Do("touch 100");
+		Wait(0.5f);
+		Do("touch");
+		Assert.True(Car.currentTrack < track);
 	}
 
 	[Fact]
