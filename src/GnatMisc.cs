@@ -9,7 +9,7 @@ public static class GnatMisc
     /// </summary>
     public static int NextExcluding(this System.Random rand, int maxValue, int excluding)
     {
-        int next = random.Next(maxValue - 1);
+        int next = rand.Next(maxValue - 1);
         if (next >= excluding)
             next++;
         return next;
@@ -20,9 +20,10 @@ public static class GnatMisc
     /// </summary>
     public static int NextExcluding(this System.Random rand, int maxValue, System.Collections.Generic.IEnumerable<int> excluding)
     {
-        int next = random.Next(maxValue - excluding.Count());
-        while (excluding.Contains(next))
-            next++;
+        int next = rand.Next(maxValue - excluding.Count());
+        foreach (int excluded in excluding.OrderBy(e => e))
+            if (next >= excluded)
+                next++;
         return next;
     }
 

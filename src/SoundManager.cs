@@ -58,17 +58,20 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
     }
 
     public void playSmashSound() {
+        if(!sound) return;
         int[] i = new int[] { 0, 1, 2 };
         AudioSource src = ragdollSounds[i[Random.Range(0, 3)]];
         if(!src.isPlaying) src.Play();
     }
 
     public void playCry() {
+        if(!sound) return;
         int[] i = new int[] { 4, 5, 6 };
         ragdollSounds[i[Random.Range(0, 3)]].Play();
     }
 
     public void playSlowMoton() {
+        if(!sound) return;
         ragdollSounds[3].Play();
     }
 

@@ -72,6 +72,15 @@ public class CrashTests : GameTest {
 	}
 
 	[Fact]
+	public void ACrashWithSoundSwitchedOffStaysSilent() {
+		Tap("Sound");
+		HeadOn();
+		Wait(1);
+		Assert.True(ragdolldude.instance.isEnabled);
+		Assert.DoesNotContain(SoundManager.instance.deathSounds.Concat(SoundManager.instance.ragdollSounds), s => s.isPlaying);
+	}
+
+	[Fact]
 	public void G10_ReviveCountsDownAndReloadsTheRaceKeepingScore() {
 		UnibillScript.OnBuy(UnibillScript.sergeantMode);
 		Assert.Equal(1, Pref("li"));

@@ -141,6 +141,14 @@ public class RuleTests : GameTest {
 	}
 
 	[Fact]
+	public void ANewLaneSkipsTheTakenLanesAndCanBeTheLast() {
+		HashSet<int> seen = new HashSet<int>();
+		for (int i = 0; i < 300; i++)
+			seen.Add(GnatMisc.NextExcluding(GnatMisc.random, 4, new[] { 1 }));
+		Assert.Equal(new[] { 0, 2, 3 }, seen.OrderBy(x => x));
+	}
+
+	[Fact]
 	public void DamageHasACooldownAndHitsFromAheadAtLowSpeedAreSideHits() {
 		Race();
 		NoTraffic();
