@@ -237,7 +237,7 @@ public class CarBehaviour : MonoBehaviour
 		}
 		if(StraightEndlessGenerator.XTrack(transform.position.x) > StraightEndlessGenerator.numberOfTracks)
 		{
-			currentTrack = StraightEndlessGenerator.numberOfTracks;
+			currentTrack = StraightEndlessGenerator.numberOfTracks - 1;
 		}
 		
 	}

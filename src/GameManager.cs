@@ -194,7 +194,7 @@ public class GameManager : SingletonBehaviour<GameManager>
         {
             oppositeLaneDuration = 0;
         }
-        if (lastScoreAddTimestamp + 0.25f < Time.time)
+        if (!pause && lastScoreAddTimestamp + 0.25f < Time.time)
         {
             fScore += speedMultiplier * speedMultiplier * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * playerCarBehaviour.speedMultipler * 0.5f * (oppositeLaneDuration > 1 ? 2 : 1);
             lastScoreAddTimestamp = Time.time;

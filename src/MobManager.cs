@@ -78,10 +78,9 @@ public class MobManager : SingletonBehaviour<MobManager> {
 					GameObject exp = Instantiate(explosion,enemyPosition,Quaternion.identity) as GameObject;
 					exp.transform.parent = go.transform;
 					exp.name = "exp";
-				} else {
-					wavesWithoutCars--;
 				}
 			}
+			if(wavesWithoutCars > 0) wavesWithoutCars--;
 		}
 	}
 }

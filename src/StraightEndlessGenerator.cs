@@ -117,8 +117,9 @@ public class StraightEndlessGenerator : MonoBehaviour {
         }
         SpawnSegment((previousSegmentIdx + 1) % segmentPrefabList.Length);
         previousSegmentIdx++;
-        if((previousSegmentIdx + 1) % segmentPrefabList.Length == 0 && OnGenerationListEOL != null) {
-            OnGenerationListEOL();
+        if((previousSegmentIdx + 1) % segmentPrefabList.Length == 0) {
+            if(OnGenerationListEOL != null)
+                OnGenerationListEOL();
             if(randomizedGeneration)
                 ShuffleSegments();
         }

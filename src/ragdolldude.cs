@@ -129,7 +129,7 @@ public class ragdolldude : MonoBehaviour {
 
 		while(true) {
 			string inj = injuries[Random.Range(0, injuries.Length)];
-			if(!instance.injuriesList.Contains(inj)){
+			if(!instance.injuriesList.Contains(inj) && !instance.injuriesList.Contains("+ NEW " + inj)){
 
 				// Stored with a "+ NEW " prefix; the points still parse from the text.
 				instance.injuriesList.Add("+ NEW " + inj);
@@ -147,7 +147,7 @@ public class ragdolldude : MonoBehaviour {
 			string inj = injuries[Random.Range(0, injuries.Length)];
 			if(instance.injuriesList.Contains(inj)){
 				inj = injuries[Random.Range(0, injuries.Length)];			}
-			if(!instance.injuriesList.Contains(inj)){
+			if(!instance.injuriesList.Contains(inj) && !instance.injuriesList.Contains("+ NEW " + inj)){
 				instance.injuriesList.Add(inj);
 			}
 			else{
