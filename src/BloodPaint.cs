@@ -38,10 +38,10 @@ public class BloodPaint : MonoBehaviour {
 			pause = true;
 			ContactPoint contact = collision.contacts[0];
 			if (transform.position.y < 0.5f) {
-				Quaternion randomRotation = Quaternion.Euler(90f, 0f, 0f);
+				Quaternion groundRotation = Quaternion.Euler(90f, 0f, 0f);
 				// Contact height is dropped so the splat sits at y = 0.001, just above the ground.
 				Vector3 position = new Vector3(collision.contacts[0].point.x, collision.contacts[0].point.y*0f + 0.001f, collision.contacts[0].point.z);
-				GameObject blood = ((Transform) Instantiate(bloodOnGround, position, randomRotation)).gameObject;
+				GameObject blood = ((Transform) Instantiate(bloodOnGround, position, groundRotation)).gameObject;
 			}
 		}
 	}

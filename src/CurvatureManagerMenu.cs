@@ -30,7 +30,7 @@ public class CurvatureManagerMenu : MonoBehaviour {
     public float nextChangeTimer = 0.0F;
 
     public float nextHorizontalCurve = 0.0F;
-    private float horizontalStartPosition;
+    private float horizontalDirection;
 
     public System.Random _rand = new System.Random();
 
@@ -98,11 +98,11 @@ public class CurvatureManagerMenu : MonoBehaviour {
               
                 if (nextHorizontalCurve < offset.x)
                 {
-                    horizontalStartPosition = -1.0F;
+                    horizontalDirection = -1.0F;
                 }
                 else
                 {
-                    horizontalStartPosition = 1.0F;
+                    horizontalDirection = 1.0F;
                 }
             }
 
@@ -112,9 +112,9 @@ public class CurvatureManagerMenu : MonoBehaviour {
 
                 // Equals offset.x + direction * t, clamped by Lerp to one unit per frame; 1 unit/s
                 // at 60 fps is about 0.017 per frame.
-                offset.x = Mathf.Lerp(offset.x, offset.x + horizontalStartPosition, t);
+                offset.x = Mathf.Lerp(offset.x, offset.x + horizontalDirection, t);
                
-                if (horizontalStartPosition == -1.0F)
+                if (horizontalDirection == -1.0F)
                 {
                     if (offset.x < nextHorizontalCurve)
                     {

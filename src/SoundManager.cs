@@ -11,7 +11,7 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
     public float musicVolume = 1;
     public bool sound = false;
 	float lastCollectedCoin = 0;
-	float coinPicz = 1;
+	float coinPitch = 1;
     void Start() {
         sound = PlayerPrefs.GetInt("sound",1) == 1 ? true : false;
 		coin.volume *= volume;
@@ -23,12 +23,12 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
 	public void CoinPickUp() {
 		if(!sound) return;
 		if(lastCollectedCoin+0.2f > Time.time) {
-			coinPicz += 0.01f;
+			coinPitch += 0.01f;
 		} else {
-			coinPicz = Random.Range(0.95f,0.99f);
+			coinPitch = Random.Range(0.95f,0.99f);
 		}
 		lastCollectedCoin = Time.time;
-		coin.pitch = coinPicz;
+		coin.pitch = coinPitch;
 		coin.Play();
 	}
 	

@@ -13,7 +13,7 @@ public class StraightEndlessCamera : SingletonBehaviour<StraightEndlessCamera> {
     float shake_decay;
     float shake_intensity;
 
-    float blabla = 1;
+    float swayFactor = 1;
     float cameraSpeed = 0;
     Transform _transform;
     void Awake() {
@@ -48,7 +48,7 @@ public class StraightEndlessCamera : SingletonBehaviour<StraightEndlessCamera> {
         yield return new WaitForEndOfFrame();
         Time.timeScale = 1;       
         speed = 3;
-        blabla = 4;
+        swayFactor = 4;
         while(lookAbove != startLookAbove || height != startHeight) {
             if(lookAbove >= startLookAbove) lookAbove = startLookAbove;
             else lookAbove = Mathf.SmoothDamp(lookAbove,startLookAbove+0.01f,
@@ -59,7 +59,7 @@ public class StraightEndlessCamera : SingletonBehaviour<StraightEndlessCamera> {
             ref heightVelocity,0.3f);
             yield return new WaitForFixedUpdate();
         }
-        blabla = 1;
+        swayFactor = 1;
         speed = startSpeed;
     }
 
@@ -93,8 +93,8 @@ public class StraightEndlessCamera : SingletonBehaviour<StraightEndlessCamera> {
             Vector3.forward * (target.position.z) +
             Vector3.right * (_transform.position.x));
         Vector3 z = _transform.rotation.eulerAngles;
-        z.z = -cameraSpeed * 0.5f * blabla;
-        z.y = cameraSpeed * 0.75f * blabla;
+        z.z = -cameraSpeed * 0.5f * swayFactor;
+        z.y = cameraSpeed * 0.75f * swayFactor;
         _transform.rotation = Quaternion.Euler(z);
 	}
 

@@ -74,13 +74,13 @@ public class StraightEndlessGenerator : MonoBehaviour {
         GameObject segment = Instantiate(toSpawn.gameObject,
             new Vector3(0, 0, currentGenerationZ),
             Quaternion.Euler(toSpawn.rotation)) as GameObject;
-        var segementObj = new Segment(segment, toSpawn.size);
-        activeSegments.Enqueue(segementObj);
+        var spawnedSegment = new Segment(segment, toSpawn.size);
+        activeSegments.Enqueue(spawnedSegment);
         segment.transform.parent = transform;
         segment.name = currentNode.ToString() + generatorName + "_" + (toSpawn.gameObject).name;
         currentNode++;
 
-        lastGeneratedSeg = segementObj;		
+        lastGeneratedSeg = spawnedSegment;		
         currentGenerationZ += toSpawn.size;
         
     }
