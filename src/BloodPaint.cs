@@ -40,8 +40,8 @@ public class BloodPaint : MonoBehaviour {
 			if (transform.position.y < 0.5f) {
 				Quaternion groundRotation = Quaternion.Euler(90f, 0f, 0f);
 				// Contact height is dropped so the splat sits at y = 0.001, just above the ground.
-				Vector3 position = new Vector3(collision.contacts[0].point.x, collision.contacts[0].point.y*0f + 0.001f, collision.contacts[0].point.z);
-				GameObject blood = ((Transform) Instantiate(bloodOnGround, position, groundRotation)).gameObject;
+				Vector3 position = new Vector3(contact.point.x, contact.point.y*0f + 0.001f, contact.point.z);
+				Instantiate(bloodOnGround, position, groundRotation);
 			}
 		}
 	}

@@ -345,7 +345,6 @@ public class CarBehaviour : MonoBehaviour
 			bool signalX = false;
 			bool signalXX = false;
 			bool signalZ = false;
-			bool signalZZ = false;
 			
 			foreach(ContactPoint c in collision.contacts){
 				if(Mathf.RoundToInt(c.normal.x) == 1)
@@ -411,7 +410,7 @@ public class CarBehaviour : MonoBehaviour
 				// keeps the crash from being handled twice.
 				if(!TerrainScript.instance.exploding)
 				{
-					GameManager.crashPosition = rigidbody.transform.position;
+					GameManager.crashPosition = transform.position;
 					TerrainScript.instance.explode(_rigidbody, collision.transform.position);
 					GameManager.instance.playerHP = 0;
 					collision.gameObject.GetComponent<MobBehaviour>().stopCar();

@@ -122,14 +122,13 @@ public class GameManager : SingletonBehaviour<GameManager>
     {
         if (!ragdollShown)
         {
-            float newSpeed = 0.05f;
-            Time.timeScale = newSpeed;
+            Time.timeScale = 0.05f;
             float oldSpeed = Time.fixedDeltaTime;
             Time.fixedDeltaTime = 0.1f * Time.timeScale;
            GameObject g = CarBehaviour.instance.transform.FindChild("GOAT").gameObject;
 
 
-            g.transform.position = playerTransform.transform.position + playerTransform.forward * 1 + playerTransform.up * 0.500000f;
+            g.transform.position = playerTransform.position + playerTransform.forward * 1 + playerTransform.up * 0.5f;
             ragdolldude.injurePlayerInCrash();
             ragdolldude.instance.EnableRagdoll();
             StartCoroutine(setDudesCamera(0, g, oldSpeed));
@@ -297,9 +296,6 @@ public class GameManager : SingletonBehaviour<GameManager>
 
     void setCameraThingy()
     {
-        ragdolldude cgcp = (ragdolldude)FindObjectOfType(typeof(ragdolldude));
-
-        Camera cc = transform.Find("CrashCamera").camera;
         camera.GetComponent<CameraThingy>().orbitActive = true;
     }
 

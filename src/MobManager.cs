@@ -65,7 +65,7 @@ public class MobManager : SingletonBehaviour<MobManager> {
 		if(lastGenerationSpacestamp + generationSpaceStep < GameManager.instance.playerTransform.position.z + 40) {
 			lastGenerationSpacestamp = GameManager.instance.playerTransform.position.z + 40;
 			chosenLanes.Enqueue(GnatMisc.random.Next(4));	
-			for(int i = 0; i < 0+GnatMisc.random.Next(2)+(GnatMisc.random.Next(10)<3?1:0); i++) chosenLanes.Enqueue(GnatMisc.NextExcluding(GnatMisc.random,4,chosenLanes));
+			for(int i = 0; i < GnatMisc.random.Next(2)+(GnatMisc.random.Next(10)<3?1:0); i++) chosenLanes.Enqueue(GnatMisc.NextExcluding(GnatMisc.random,4,chosenLanes));
 			while(chosenLanes.Count != 0) {
 				
 				int direction = chosenLanes.Peek() < 2 ? -1 : 1;

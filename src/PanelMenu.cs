@@ -23,7 +23,7 @@ public class PanelMenu : SingletonBehaviour<PanelMenu> {
 		var steering = PlayerPrefs.GetInt("steering",1);
 		// Writes the default back so the key exists from now on.
 		PlayerPrefs.SetInt("steering",steering);
-		bool sound = PlayerPrefs.GetInt("sound",1) == 1 ? true : false;
+		bool sound = PlayerPrefs.GetInt("sound",1) == 1;
 		accelOn.SetActive(false);
 		buttonOn.SetActive(false);
 		// Only 0 and 1 light a marker; any other value leaves both off.

@@ -68,22 +68,16 @@ public class Siren : MonoBehaviour {
     {
         // renderer.material gives each renderer its own material copy, so tints never affect other
         // objects.
-        Color c = BlueLight.renderer.material.GetColor("_TintColor");
         BlueLight.renderer.material.SetColor("_TintColor", Color.blue * (time) * 2);
-        c = WhiteLight.renderer.material.GetColor("_TintColor");
         WhiteLight.renderer.material.SetColor("_TintColor", Color.white * 0);
-        c = RedLight.renderer.material.GetColor("_TintColor");
         RedLight.renderer.material.SetColor("_TintColor", Color.red * (speed - time) * 2);
     }
 
 
     private void showWhite()
     {
-        Color c = BlueLight.renderer.material.GetColor("_TintColor");
         BlueLight.renderer.material.SetColor("_TintColor", Color.blue * (speed - time) * 2);
-        c = WhiteLight.renderer.material.GetColor("_TintColor");
         WhiteLight.renderer.material.SetColor("_TintColor", Color.white * (time) * 1.5F);
-        c = RedLight.renderer.material.GetColor("_TintColor");
         RedLight.renderer.material.SetColor("_TintColor", Color.red * 0);
     }
 
@@ -92,11 +86,8 @@ public class Siren : MonoBehaviour {
     /// </summary>
     private void showRed()
     {
-        Color c = BlueLight.renderer.material.GetColor("_TintColor");
         BlueLight.renderer.material.SetColor("_TintColor", Color.blue * 0);
-        c = WhiteLight.renderer.material.GetColor("_TintColor");
         WhiteLight.renderer.material.SetColor("_TintColor", Color.white * (speed - time) * 1.5F);
-        c = RedLight.renderer.material.GetColor("_TintColor");
         RedLight.renderer.material.SetColor("_TintColor", Color.red * (time) * 2);
     }
 }

@@ -13,7 +13,7 @@ public class SoundManager : SingletonBehaviour<SoundManager> {
 	float lastCollectedCoin = 0;
 	float coinPitch = 1;
     void Start() {
-        sound = PlayerPrefs.GetInt("sound",1) == 1 ? true : false;
+        sound = PlayerPrefs.GetInt("sound",1) == 1;
 		coin.volume *= volume;
 		foreach(AudioSource a in hitSounds) a.volume *= volume;
 		foreach(AudioSource a in deathSounds) a.volume *= volume;

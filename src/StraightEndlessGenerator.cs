@@ -77,7 +77,7 @@ public class StraightEndlessGenerator : MonoBehaviour {
         var spawnedSegment = new Segment(segment, toSpawn.size);
         activeSegments.Enqueue(spawnedSegment);
         segment.transform.parent = transform;
-        segment.name = currentNode.ToString() + generatorName + "_" + (toSpawn.gameObject).name;
+        segment.name = currentNode.ToString() + generatorName + "_" + toSpawn.gameObject.name;
         currentNode++;
 
         lastGeneratedSeg = spawnedSegment;		

@@ -18,7 +18,6 @@ public class bonesCounter : MonoBehaviour {
 	void Start () {
 
 		// Static state is reset so a reloaded scene starts with no injuries and zero score.
-		instance = null;
 		instance = this;
 		injuries = new List<string>();
 		bonesScore = 0;

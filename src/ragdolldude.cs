@@ -37,7 +37,6 @@ public class ragdolldude : MonoBehaviour {
 	};
 
 	void Awake () {
-		instance = null;
 		instance = this;
 		// Bodies start kinematic until EnableRagdoll hands them to physics.
 		DisableRagdoll ();
@@ -62,7 +61,7 @@ public class ragdolldude : MonoBehaviour {
 	void DisableRagdoll () {
 		Rigidbody[] rigidBody = GetComponentsInChildren<Rigidbody> (); 
 		foreach (Rigidbody body in rigidBody) {     
-			body.rigidbody.isKinematic = true;   
+			body.isKinematic = true;   
 		}
 	}
 
@@ -70,7 +69,7 @@ public class ragdolldude : MonoBehaviour {
 		isEnabled = true;
 		Rigidbody[] rigidBody = GetComponentsInChildren<Rigidbody> (); 
 		foreach (Rigidbody body in rigidBody) {     
-			body.rigidbody.isKinematic = false;   
+			body.isKinematic = false;   
 		}
 		
 	}
@@ -80,7 +79,7 @@ public class ragdolldude : MonoBehaviour {
 		foreach (Camera c in Camera.allCameras) {
 			if (c.name == "CrashCamera") {
 				c.depth = 1;
-				c.GetComponent<CameraOrbit>().target = this.gameObject.transform.FindChild("GOAT_");
+				c.GetComponent<CameraOrbit>().target = transform.FindChild("GOAT_");
 			}
 		}
 	}
@@ -92,7 +91,7 @@ public class ragdolldude : MonoBehaviour {
 				// Leaving the crash view also releases the ragdoll to physics.
 				EnableRagdoll ();
 				c.depth = -2;
-				c.GetComponent<CameraOrbit>().target = this.gameObject.transform.FindChild("GOAT_");
+				c.GetComponent<CameraOrbit>().target = transform.FindChild("GOAT_");
 			}
 		}
 	}

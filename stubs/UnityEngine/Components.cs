@@ -43,7 +43,6 @@ namespace UnityEngine {
 		public Material(Material source) : this(source == null ? Shader.Find("Diffuse") : source.shader) {
 			if (source != null) properties = new Dictionary<string, object>(source.properties);
 		}
-		public Color GetColor(string property) { return properties.TryGetValue(property, out object v) ? (Color)v : new Color(); }
 		public void SetColor(string property, Color value) { properties[property] = value; }
 		public Vector4 GetVector(string property) { return properties.TryGetValue(property, out object v) ? (Vector4)v : new Vector4(); }
 		public void SetVector(string property, Vector4 value) { properties[property] = value; }
