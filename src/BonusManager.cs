@@ -54,11 +54,11 @@ public class BonusManager : SingletonBehaviour<BonusManager>
 		if(bonusPowerCharge >= 1.0f){
 			bonusPowerCharge = 0;
 			
-			if(currentBonus == 0){
+			if(currentBonus == (int)Bonuses.Lives){
 				livesNumber++;
                 PlayerPrefs.SetInt("li", livesNumber);
 			}
-			else if(currentBonus == 1){
+			else if(currentBonus == (int)Bonuses.Nukes){
 				nukesNumber++;
                 PlayerPrefs.SetInt("nu", nukesNumber);
 			}
@@ -73,12 +73,12 @@ public class BonusManager : SingletonBehaviour<BonusManager>
 			t = 3;
 
 			if(t == 0){
-				currentBonus  = 0;
+				currentBonus  = (int)Bonuses.Lives;
 			}else
 			if(t < 3){
-				currentBonus  = 1;
+				currentBonus  = (int)Bonuses.Nukes;
 			}else{
-				currentBonus  = 2;
+				currentBonus  = (int)Bonuses.Nitro;
 			}
 
             HUD.instance.UpdatePowerupIcon();
@@ -88,7 +88,7 @@ public class BonusManager : SingletonBehaviour<BonusManager>
 	void Awake()
 	{
 		currentBonus = GnatMisc.random.Next(3);
-		currentBonus = 2;
+		currentBonus = (int)Bonuses.Nitro;
 	}
 
 	// Use this for initialization

@@ -46,7 +46,7 @@ public class UnlockMenu : MonoBehaviour
     private void onSelectCar()
     {
         PlayerPrefs.SetInt("car", currentCar);
-        PanelSwitcher.instance.ShowPanel(5);
+        PanelSwitcher.instance.ShowPanel("start");
     }
 
     private void onUnlockCar()
